@@ -12,7 +12,7 @@ public class MouseCommands : MonoBehaviour {
 	public GameObject leftBlock;
 	
 	public GameObject roadLight;
-	private RoadLightController rlc;
+	private LightController rlc;
 	
 	public GameObject directionArrow;
 	private Animation anim;
@@ -29,7 +29,7 @@ public class MouseCommands : MonoBehaviour {
 		// The x value -1 means no drag has started.
 		previousPos = new Vector3 (-1, -1, -1);
 		currentPos = new Vector3 (-1, -1, -1);
-		rlc = roadLight.GetComponentInChildren <RoadLightController>();
+		rlc = roadLight.GetComponentInChildren <LightController>();
 		
 		anim = directionArrow.GetComponent <Animation>();
 		

@@ -1,0 +1,83 @@
+// Stand-in for the third-party waypoint pathfinding package that the cars, hints and chasers use
+// (WaypointNode, WaypointPathfinder, Pathfinding). No registry serves it: this small replacement is
+// written from its callers in src/ and does the real work on the scene's waypoint graph.
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+/// <summary>A waypoint: its neighbours are set in the scene, its ID is its number in the map.</summary>
+public class WaypointNode : MonoBehaviour
+{
+    public List<WaypointNode> neighbors = new List<WaypointNode>();
+    public int ID;
+    public Vector3 position { get { return transform.position; } }
+}
+
+/// <summary>Builds the map of the scene's waypoints when it starts; null until then.</summary>
+public class WaypointPathfinder : MonoBehaviour
+{
+    public WaypointNode[] Map;
+
+    void Start()
+    {
+        Map = GameObject.FindGameObjectsWithTag("Waypoint").Select(w => w.GetComponent<WaypointNode>()).Where(n => n != null).ToArray();
+        for (int i = 0; i < Map.Length; i++) Map[i].ID = i;
+    }
+}
+
+/// <summary>Finds the shortest route over the waypoint graph and moves along it.</summary>
+public class Pathfinding : MonoBehaviour
+{
+    const float speed = 10f;
+
+    /// <summary>The points still to visit, in order.</summary>
+    public List<Vector3> Path = new List<Vector3>();
+
+    /// <summary>The shortest route, by distance along the neighbours, from the waypoint nearest
+    /// start to the waypoint nearest end: Path holds its waypoints after the first, then end
+    /// itself. Path is left empty where no route joins them.</summary>
+    public void FindPath(Vector3 start, Vector3 end)
+    {
+        Path.Clear();
+        List<WaypointNode> open = GameObject.FindGameObjectsWithTag("Waypoint").Select(w => w.GetComponent<WaypointNode>()).Where(n => n != null).ToList();
+        if (open.Count == 0) return;
+        WaypointNode from = open.OrderBy(n => Vector3.Distance(n.position, start)).First();
+        WaypointNode to = open.OrderBy(n => Vector3.Distance(n.position, end)).First();
+        var cost = new Dictionary<WaypointNode, float> { { from, 0 } };
+        var previous = new Dictionary<WaypointNode, WaypointNode>();
+        while (open.Count > 0)
+        {
+            WaypointNode current = open.Where(cost.ContainsKey).OrderBy(n => cost[n]).FirstOrDefault();
+            if (current == null || current == to) break;
+            open.Remove(current);
+            foreach (WaypointNode next in current.neighbors.Where(open.Contains))
+            {
+                float through = cost[current] + Vector3.Distance(current.position, next.position);
+                if (!cost.ContainsKey(next) || through < cost[next])
+                {
+                    cost[next] = through;
+                    previous[next] = current;
+                }
+            }
+        }
+        if (!cost.ContainsKey(to)) return;
+        for (WaypointNode n = to; n != from; n = previous[n]) Path.Insert(0, n.position);
+        if (Path.Count == 0 || Path[Path.Count - 1] != end) Path.Add(end);
+    }
+
+    /// <summary>Moves toward Path[0] at a steady speed, dropping each point once reached.</summary>
+    public void Move()
+    {
+        if (Path.Count == 0) return;
+        Vector3 toPoint = Path[0] - transform.position;
+        if (toPoint.magnitude <= speed * Time.deltaTime)
+        {
+            transform.position = Path[0];
+            Path.RemoveAt(0);
+        }
+        else
+        {
+            transform.position += toPoint.normalized * speed * Time.deltaTime;
+        }
+    }
+}
