@@ -292,10 +292,8 @@ public class LevelSelectionController : MonoBehaviour {
 		}
 
 		// A level with no score is open only if it is level 1 or the level before it has a score.
-		// The extra clause on the next level is always true, but reading scoreArray[currentLevel]
-		// throws on level 16 unless the currentLevel < 16 check comes first.
 		if (scoreArray [currentLevel - 1] == 0) {
-						if(currentLevel == 1 || (scoreArray[currentLevel - 2] != 0 && currentLevel < 16 && (scoreArray [currentLevel] == 0 || scoreArray[currentLevel] != 0))) {
+						if(currentLevel == 1 || scoreArray[currentLevel - 2] != 0) {
 							Sprite levelSprite = Resources.Load<Sprite>(levelPreview[currentLevel - 1]);
 							level.GetComponent<Image>().sprite = levelSprite;
 							level.GetComponent<Image>().color = new Color(1,1,1,1);
@@ -328,8 +326,6 @@ public class LevelSelectionController : MonoBehaviour {
 
 		float percentScore = (scoreAux / maxScoreAux);
 
-		// A positive score under 50 percent matches no branch, so the stars and text from the
-		// level shown before are left in place.
 		if (score > 0) {
 			if(percentScore >= 90) {
 				GameObject.Find("/Canvas/Panel/Current Level/Score/Bronze").GetComponent<Image> ().sprite = star;
@@ -345,8 +341,9 @@ public class LevelSelectionController : MonoBehaviour {
 				GameObject.Find("/Canvas/Panel/Current Level/Score/FinalScore").GetComponent<Text> ().text = score + "/" + maxScore;
 				GameObject.Find("/Canvas/Panel/Current Level/Score/FinalScore").SetActive(true);
 			}
-			else if(percentScore >= 50) {
-				GameObject.Find("/Canvas/Panel/Current Level/Score/Bronze").GetComponent<Image> ().sprite = star;
+			else {
+				// Under 50 percent shows no stars, with the score.
+				GameObject.Find("/Canvas/Panel/Current Level/Score/Bronze").GetComponent<Image> ().sprite = percentScore >= 50 ? star : bwStar;
 				GameObject.Find("/Canvas/Panel/Current Level/Score/Silver").GetComponent<Image> ().sprite = bwStar;
 				GameObject.Find("/Canvas/Panel/Current Level/Score/Gold").GetComponent<Image> ().sprite = bwStar;
 				GameObject.Find("/Canvas/Panel/Current Level/Score/FinalScore").GetComponent<Text> ().text = score + "/" + maxScore;
@@ -368,7 +365,7 @@ public class LevelSelectionController : MonoBehaviour {
 	public void PlaySelected() {
 
 		if (scoreArray [currentLevel - 1] == 0) {
-						if (currentLevel == 1 || (scoreArray [currentLevel - 2] != 0 && currentLevel < 16 && (scoreArray [currentLevel] == 0 || scoreArray [currentLevel] != 0))) {
+						if (currentLevel == 1 || scoreArray [currentLevel - 2] != 0) {
 								if (currentLevel < 10)
 										Application.LoadLevel ("Level0" + currentLevel);
 								else
@@ -385,11 +382,12 @@ public class LevelSelectionController : MonoBehaviour {
 	}	
 
 	/// <summary>
-	/// SetScore(0, 0) takes the no-score branch, so dividing by zero there does no harm.
+	/// Zeroes the scores, then shows the current level without stars and with its lock.
 	/// </summary>
 	public void ResetGameScore(){
 		Variables.ResetData ();
-		SetScore (0, 0);
+		scoreArray = new int[16];
+		HandleScore ();
 		SavedVariables.SaveVariables ();
 
 	}

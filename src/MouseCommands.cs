@@ -46,7 +46,7 @@ public class MouseCommands : MonoBehaviour {
 		Ray ray = Camera.main.ScreenPointToRay (Input.mousePosition);
 		RaycastHit hit;
 		if (Physics.Raycast (ray, out hit)) {
-			if(hit.collider.gameObject.tag == "Untagged" && Input.GetMouseButton(0)) {
+			if(hit.collider.gameObject.tag == "Untagged" && Input.GetMouseButtonDown(0)) {
 				currentPos = Input.mousePosition;
 				previousMove = currentMove;
 				

@@ -248,7 +248,8 @@ public class NPCAI : MonoBehaviour {
 
 
 
-        // Runs even in the tutorial, and then map may still be null.
+        // What follows needs the map, which is not read during the tutorial.
+        if (map == null) return;
         if (map[currentPos] != null)
         {
             // Quaternion.y is a component in the range −1 to 1, not degrees. Of the listed

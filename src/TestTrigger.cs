@@ -13,8 +13,7 @@ public class TestTrigger : MonoBehaviour {
         if (grow)
         {
             timer += Time.deltaTime;
-            // The timer is the lerp factor, so (1,1,1) reaches (2,2,2) in 1 second. Grow never
-            // resets it, so later calls jump at once.
+            // The timer is the lerp factor, so (1,1,1) reaches (2,2,2) in 1 second.
             transform.localScale = Vector3.Lerp(origScale, targScale, timer);
         }
         if (timer >= 1.0f)
@@ -26,6 +25,7 @@ public class TestTrigger : MonoBehaviour {
     public void Grow()
     {
         grow = true;
+        timer = 0;
         origScale = transform.localScale;
         targScale = origScale + new Vector3(1, 1, 1);
     }

@@ -77,6 +77,7 @@ public class WaypointPlayer : Pathfinding {
             transform.rotation = Quaternion.Slerp(transform.rotation, look, 3.0f * Time.deltaTime);
 
         }
+        DrawPath();
 
         // Reaching within 0.5 on x and z counts as arrival. At the last index nextPos stays put,
         // so the car keeps homing on the final waypoint.
