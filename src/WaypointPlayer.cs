@@ -67,8 +67,6 @@ public class WaypointPlayer : Pathfinding {
 
         if (Path.Count > 0)
         {
-            MoveMethod();
-
             // Flattened to the car's own height, so turning only yaws the car.
             Vector3 trip = new Vector3(Path[0].x, gameObject.transform.position.y, Path[0].z);
 
@@ -76,6 +74,8 @@ public class WaypointPlayer : Pathfinding {
 
             transform.rotation = Quaternion.Slerp(transform.rotation, look, 3.0f * Time.deltaTime);
 
+            // Turns before moving: the move may drop the last point of the path.
+            MoveMethod();
         }
         DrawPath();
 
