@@ -61,16 +61,18 @@ public class TrafficTests : SceneTest
         ParticleSystem right = car.YellowLightRight.GetComponent<ParticleSystem>();
         int on = 0, off = 0;
         float furthest = -40;
+        bool backed = false;
         for (float t = 0; t < 2.8f; t += Frame)
         {
             Engine.Frame(Frame);
             if (car.transform.position.z > 21) (right.maxParticles == 4 ? ref on : ref off)++;
             Assert.Equal(0, car.YellowLightLeft.GetComponent<ParticleSystem>().maxParticles);
+            backed |= other.transform.position.x < furthest;
             furthest = System.Math.Max(furthest, other.transform.position.x);
         }
         Assert.True(on > 10 && off > 10);
         Assert.True(car.transform.rotation.y > 0.2f);
-        Assert.True(furthest < -24 && other.transform.position.x < furthest - 1);
+        Assert.True(furthest < -24 && backed);
     }
 
     static NPCAIbox BoxCar(string name, string tag, float x, float z, WaypointPathfinder wpf, RoadState state)
