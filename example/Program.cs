@@ -50,11 +50,11 @@ public static class Program
         Engine.Load("Menu");
         Run(0.5f);
         Console.WriteLine("Scene {0}: New Game", Application.loadedLevelName);
-        GameObject.Find("Menu").GetComponent<MenuPanelController>().ActivatePanel();
+        Find<MenuPanelController>("Menu").ActivatePanel();
         Run(0.5f);
         ShowLevel();
         Console.WriteLine("Play");
-        GameObject.Find("Menu").GetComponent<LevelSelectionController>().PlaySelected();
+        Find<LevelSelectionController>("Menu").PlaySelected();
         Run(1);
 
         Console.WriteLine("Scene {0}: level {1}; swipe right on the road, the light opens", Application.loadedLevelName, Variables.currentLevel);
@@ -81,7 +81,7 @@ public static class Program
         Run(1);
 
         Console.WriteLine("Scene {0}", Application.loadedLevelName);
-        GameObject.Find("Menu").GetComponent<MenuPanelController>().ActivatePanel();
+        Find<MenuPanelController>("Menu").ActivatePanel();
         ShowLevel();
         Press(600, 300, 500, 300);
         Run(0.5f);

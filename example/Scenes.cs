@@ -128,7 +128,7 @@ public static class Scenes
     /// light, and a car of road B across their way.</summary>
     public static void Level01()
     {
-        Sounds();
+        GameObject scripts = Sounds().transform.parent.gameObject;
         Canvas();
         GameObject levelState = Make("LevelState");
         RoadState state = levelState.AddComponent<RoadState>();
@@ -158,7 +158,6 @@ public static class Scenes
         lightController.timeToOff = 30;
         lightController.roadState = state;
 
-        GameObject scripts = GameObject.Find("Scripts");
         scripts.AddComponent<LevelController>();
         MouseCommands commands = scripts.AddComponent<MouseCommands>();
         commands.rightBlock = Make("Right Block", null, 30, 0.5f, 30, "Obstacle");

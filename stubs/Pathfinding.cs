@@ -18,9 +18,15 @@ public class WaypointPathfinder : MonoBehaviour
 {
     public WaypointNode[] Map;
 
+    /// <summary>The WaypointNodes of the active objects tagged "Waypoint", in creation order.</summary>
+    internal static List<WaypointNode> Waypoints()
+    {
+        return GameObject.FindGameObjectsWithTag("Waypoint").Select(w => w.GetComponent<WaypointNode>()).Where(n => n != null).ToList();
+    }
+
     void Start()
     {
-        Map = GameObject.FindGameObjectsWithTag("Waypoint").Select(w => w.GetComponent<WaypointNode>()).Where(n => n != null).ToArray();
+        Map = Waypoints().ToArray();
         for (int i = 0; i < Map.Length; i++) Map[i].ID = i;
     }
 }
@@ -39,7 +45,7 @@ public class Pathfinding : MonoBehaviour
     public void FindPath(Vector3 start, Vector3 end)
     {
         Path.Clear();
-        List<WaypointNode> open = GameObject.FindGameObjectsWithTag("Waypoint").Select(w => w.GetComponent<WaypointNode>()).Where(n => n != null).ToList();
+        List<WaypointNode> open = WaypointPathfinder.Waypoints();
         if (open.Count == 0) return;
         WaypointNode from = open.OrderBy(n => Vector3.Distance(n.position, start)).First();
         WaypointNode to = open.OrderBy(n => Vector3.Distance(n.position, end)).First();
