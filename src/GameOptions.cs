@@ -12,8 +12,8 @@ public class GameOptions : MonoBehaviour {
 	//Properties of effects
 	public static bool antialiasing = false;
 	/// <summary>
-	/// These flags are static, so they outlive this component and any scene reload. Start never
-	/// applies them to the camera, so each effect matches its flag only after its first toggle.
+	/// These flags are static, so they outlive this component and any scene reload. Start applies
+	/// them to the camera and the buttons.
 	/// </summary>
 	public static bool bloom;
 	public static bool ambientObscurance;
@@ -73,6 +73,14 @@ public class GameOptions : MonoBehaviour {
 		cc = GameObject.Find("/Canvas/OptionsPanel/Color Correction/Text").GetComponent<Text>();
 		dof = GameObject.Find("/Canvas/OptionsPanel/Depth of Field/Text").GetComponent<Text>();
 		vig = GameObject.Find("/Canvas/OptionsPanel/Vignetting/Text").GetComponent<Text>();
+
+		//Apply the effects kept from before: each toggle flips its flag, so flip it first
+		antialiasing = !antialiasing; ToggleAntialiasing();
+		bloom = !bloom; ToggleBloom();
+		ambientObscurance = !ambientObscurance; ToggleAmbientObscurance();
+		colorCorrection = !colorCorrection; ToggleColorCorrection();
+		depthOfField = !depthOfField; ToggleDepthOfField();
+		vignetting = !vignetting; ToggleVignetting();
 
 		//Hide the options menu on start
 		menu.SetActive(false);

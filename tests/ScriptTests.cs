@@ -9,8 +9,9 @@ public class ScriptTests : SceneTest
     public void OptionsMenuTogglesAndEachEffectTurnsOnAndOffWithItsButtonBoldItalic()
     {
         GameObject camera = Scenes.Make("Camera");
-        Behaviour[] effects = { camera.AddComponent<AntialiasingAsPostEffect>(), camera.AddComponent<FastBloom>(), camera.AddComponent<AmbientObscurance>(),
-            camera.AddComponent<ColorCorrectionCurves>(), camera.AddComponent<DepthOfField34>(), camera.AddComponent<Vignetting>() };
+        Behaviour[] Effects(GameObject on) => new Behaviour[] { on.AddComponent<AntialiasingAsPostEffect>(), on.AddComponent<FastBloom>(), on.AddComponent<AmbientObscurance>(),
+            on.AddComponent<ColorCorrectionCurves>(), on.AddComponent<DepthOfField34>(), on.AddComponent<Vignetting>() };
+        Behaviour[] effects = Effects(camera);
         string[] buttons = { "Antialiasing", "Bloom", "Ambient Obscurance", "Color Correction", "Depth of Field", "Vignetting" };
         GameObject panel = Scenes.Make("OptionsPanel", Scenes.Make("Canvas"));
         foreach (string button in buttons) Scenes.Make("Text", Scenes.Make(button, panel)).AddComponent<Text>();
@@ -35,6 +36,20 @@ public class ScriptTests : SceneTest
             Assert.False(effects[i].enabled);
             Assert.Equal(FontStyle.Normal, text.fontStyle);
         }
+
+        // The flags outlive the scene: options started later show Vignetting, left on, and one press turns it off.
+        options.ToggleVignetting();
+        GameObject laterCamera = Scenes.Make("Camera");
+        effects = Effects(laterCamera);
+        GameOptions later = Scenes.Make("Options").AddComponent<GameOptions>();
+        later.camera = laterCamera.AddComponent<Camera>();
+        Engine.Frame(Frame);
+        Assert.Equal(new[] { false, false, false, false, false, true }, effects.Select(e => e.enabled));
+        Text vignetting = Find<Text>("/Canvas/OptionsPanel/Vignetting/Text");
+        Assert.Equal(FontStyle.BoldAndItalic, vignetting.fontStyle);
+        later.ToggleVignetting();
+        Assert.False(effects[5].enabled);
+        Assert.Equal(FontStyle.Normal, vignetting.fontStyle);
     }
 
     [Fact]
