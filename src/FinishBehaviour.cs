@@ -21,14 +21,19 @@ public class FinishBehaviour : MonoBehaviour {
 
 	void OnTriggerEnter(Collider other)
 	{
-		// The Player-tagged object must carry an NPCAI component.
+		// A Player car is a box car (NPCAIbox), or an NPCAI car, which shows its score label.
 		if(other.gameObject.tag.CompareTo("Player") == 0){
-            // A non-zero start keeps the timer above -1, so Update counts it for one second.
-            scoreTimer = Time.deltaTime;
-            car = other.gameObject.GetComponent<NPCAI>();
-            car.scoreLabel.GetComponent<Renderer>().material = other.gameObject.GetComponent<NPCAI>().materials[0];
-            car.scoreLabel.SetActive(true);
-            car.ReachFinalGoal();
+            NPCAIbox boxCar = other.gameObject.GetComponent<NPCAIbox>();
+            if (boxCar) {
+                boxCar.ReachFinalGoal();
+            } else {
+                // A non-zero start keeps the timer above -1, so Update counts it for one second.
+                scoreTimer = Time.deltaTime;
+                car = other.gameObject.GetComponent<NPCAI>();
+                car.scoreLabel.GetComponent<Renderer>().material = other.gameObject.GetComponent<NPCAI>().materials[0];
+                car.scoreLabel.SetActive(true);
+                car.ReachFinalGoal();
+            }
 			// Every finishing car adds 10 points.
 			roadState.currentScore += 10;
 

@@ -98,26 +98,30 @@ public class TrafficTests : SceneTest
         GameObject.Find("RoadA5").transform.rotation = Quaternion.LookRotation(new Vector3(-1, 0, 0));
         NPCAIbox player = BoxCar("Box1", "Player", 0, -20, wpf, state);
         BoxCar("Box2", "NPC", -20, 0, wpf, state);
-        NPCAIbox last = BoxCar("Box3", "Player", 0, 48, wpf, state);
+        NPCAIbox last = BoxCar("Box3", "Player", 0, 36, wpf, state);
+        GameObject finish = Scenes.Make("Finish", null, 0, 0.5f, 40);
+        Scenes.Box<Collider>(finish, 6, 2, 1, true);
+        finish.AddComponent<FinishBehaviour>().levelState = state.gameObject;
         Trigger("DestroyLine", "DestroyLine", 0, 0.5f, 52, 4);
         Engine.Frame(Frame);
         Assert.Equal(1, player.zone.canSpawn);
         Run(0.7f);
         Assert.Equal(0, player.zone.canSpawn);
         Assert.True(player.YellowLightLeft.activeSelf && !player.YellowLightRight.activeSelf);
-        Assert.Null(GameObject.Find("Box3"));
+        Assert.Equal("NPC", last.gameObject.tag);
+        Assert.Equal(1, state.activeCars);
+        Assert.Equal(17, state.currentScore);
+        Assert.Equal("Score1", Find<AudioSource>("Scripts/SoundState").played[0].name);
 
         Run(1.3f);
+        Assert.Null(GameObject.Find("Box3"));
         Assert.NotEqual(0, player.transform.rotation.y);
         Run(0.5f);
         Assert.Null(GameObject.Find("Box1"));
         Assert.Null(GameObject.Find("Box2"));
-        Assert.Equal(2, state.currentScore);
-        Assert.Equal(1, state.activeCars);
-        Assert.Equal(1, state.crashedCars);
-        last.ReachFinalGoal();
+        Assert.Equal(12, state.currentScore);
         Assert.Equal(0, state.activeCars);
-        Assert.Equal("NPC", last.gameObject.tag);
+        Assert.Equal(1, state.crashedCars);
     }
 
     [Fact]
