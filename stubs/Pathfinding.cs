@@ -39,17 +39,22 @@ public class Pathfinding : MonoBehaviour
     /// <summary>The points still to visit, in order.</summary>
     public List<Vector3> Path = new List<Vector3>();
 
-    /// <summary>The shortest route, by distance along the neighbours, from the waypoint nearest
-    /// start to the waypoint nearest end: Path holds its waypoints after the first, then end
-    /// itself. Path is left empty where no route joins them.</summary>
+    /// <summary>The shortest route, by distance along the neighbours, from start to the waypoint
+    /// nearest end. start joins the graph on the edge (a waypoint and a neighbour) nearest it and
+    /// leaves it by whichever end gives the shorter route, so a route found between waypoints keeps
+    /// to the graph: Path holds that end, unless start is already at it, the route's other
+    /// waypoints, then end itself. Path is left empty where no route joins them.</summary>
     public void FindPath(Vector3 start, Vector3 end)
     {
         Path.Clear();
         List<WaypointNode> open = WaypointPathfinder.Waypoints();
         if (open.Count == 0) return;
-        WaypointNode from = open.OrderBy(n => Vector3.Distance(n.position, start)).First();
+        // A waypoint alone counts as an edge of no length, for waypoints without neighbours.
+        var (a, b) = open.SelectMany(n => n.neighbors.Where(open.Contains).Append(n).Select(m => (n, m)))
+            .OrderBy(e => Vector3.Distance(start, Vector3.Lerp(e.n.position, e.m.position, Along(e.n.position, e.m.position, start)))).First();
         WaypointNode to = open.OrderBy(n => Vector3.Distance(n.position, end)).First();
-        var cost = new Dictionary<WaypointNode, float> { { from, 0 } };
+        var cost = new Dictionary<WaypointNode, float> { { a, Vector3.Distance(start, a.position) } };
+        cost[b] = Vector3.Distance(start, b.position);
         var previous = new Dictionary<WaypointNode, WaypointNode>();
         while (open.Count > 0)
         {
@@ -67,8 +72,19 @@ public class Pathfinding : MonoBehaviour
             }
         }
         if (!cost.ContainsKey(to)) return;
-        for (WaypointNode n = to; n != from; n = previous[n]) Path.Insert(0, n.position);
+        WaypointNode first = to;
+        for (; previous.ContainsKey(first); first = previous[first]) Path.Insert(0, first.position);
+        // start is at the end it leaves by when it lies within half a unit of it along the edge.
+        Vector3 onEdge = a.position + (b.position - a.position) * Along(a.position, b.position, start);
+        if (Vector3.Distance(onEdge, first.position) >= 0.5f) Path.Insert(0, first.position);
         if (Path.Count == 0 || Path[Path.Count - 1] != end) Path.Add(end);
+    }
+
+    /// <summary>How far p lies along the edge from a to b, as a fraction of it; 0 where a is b.</summary>
+    static float Along(Vector3 a, Vector3 b, Vector3 p)
+    {
+        Vector3 ab = b - a, ap = p - a;
+        return ab.sqrMagnitude == 0 ? 0 : (ab.x * ap.x + ab.y * ap.y + ab.z * ap.z) / ab.sqrMagnitude;
     }
 
     /// <summary>Moves toward Path[0] at a steady speed, dropping each point once reached.</summary>

@@ -170,8 +170,11 @@ public class TrafficTests : SceneTest
     {
         RoadState state = Scenes.Make("LevelState").AddComponent<RoadState>();
         state.activeCars = 3;
-        WaypointNode[] route = { Node(0, 0), Node(0, 10), Node(10, 10), Node(10, 20) };
-        for (int i = 1; i < route.Length; i++) route[i - 1].neighbors.Add(route[i]);
+        // The waypoints to drive through, in order, and a corner between the first two.
+        WaypointNode[] route = { Node(0, 0), Node(10, 10), Node(10, 20) };
+        WaypointNode corner = Node(0, 10, route[1]);
+        route[0].neighbors.Add(corner);
+        route[1].neighbors.Add(route[2]);
         Trigger("Objective", "Objective", 10, 1, 20, 1);
         WaypointPlayer car = WaypointCar(0, -2);
         WaypointPlayer crashing = WaypointCar(30, 30);
@@ -181,14 +184,17 @@ public class TrafficTests : SceneTest
         Assert.Equal(new Vector3(0, 1, 0), line.positions.Last());
         Assert.Equal("CarCrash", crashing.GetComponent<Animation>().played.Single());
 
-        bool passedCorner = false;
+        bool passedWaypoint = false;
+        float nearestCorner = 100;
         for (float t = 0; t < 5 && car; t += Frame)
         {
             Engine.Frame(Frame);
-            passedCorner |= Mathf.Abs(car.transform.position.x - 10) < 0.5f && Mathf.Abs(car.transform.position.z - 10) < 0.5f;
+            passedWaypoint |= Mathf.Abs(car.transform.position.x - 10) < 0.5f && Mathf.Abs(car.transform.position.z - 10) < 0.5f;
+            nearestCorner = System.Math.Min(nearestCorner, Vector3.Distance(car.transform.position - Vector3.up, corner.position));
             if (t > 0.75f && t < 0.8f) Assert.Equal(2, state.activeCars);
         }
-        Assert.True(passedCorner);
+        Assert.True(passedWaypoint);
+        Assert.True(nearestCorner < 1);
         Assert.Null(GameObject.Find("Car"));
         Assert.Equal(1, state.activeCars);
     }
@@ -200,13 +206,22 @@ public class TrafficTests : SceneTest
         WaypointNode start = Node(0, 0, far, near);
         far.neighbors.AddRange(new[] { start, goal });
         near.neighbors.AddRange(new[] { start, goal });
+        // A spur off the start, the nearest waypoint once the chaser is on its way.
+        start.neighbors.Add(Node(-4, 8, start));
         GameObject player = Scenes.Make("Player", null, 0, 0, 30);
         SimpleAI chaser = Scenes.Make("Chaser").AddComponent<SimpleAI>();
         chaser.player = player;
         Engine.Frame(Frame);
         Assert.Equal(new[] { near.position, goal.position }, chaser.Path);
 
-        Run(1.2f);
+        bool turnedBack = false;
+        for (float t = 0; t < 1.2f; t += Frame)
+        {
+            float z = chaser.transform.position.z;
+            Engine.Frame(Frame);
+            turnedBack |= chaser.transform.position.z < z;
+        }
+        Assert.False(turnedBack);
         Assert.Equal(0, chaser.transform.position.x);
         player.transform.position = new Vector3(10, 0, 20);
         Run(1);
