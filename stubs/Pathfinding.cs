@@ -43,15 +43,23 @@ public class Pathfinding : MonoBehaviour
     /// nearest end. start joins the graph on the edge (a waypoint and a neighbour) nearest it and
     /// leaves it by whichever end gives the shorter route, so a route found between waypoints keeps
     /// to the graph: Path holds that end, unless start is already at it, the route's other
-    /// waypoints, then end itself. Path is left empty where no route joins them.</summary>
+    /// waypoints, then end itself. Where start and end join the graph on the same edge, Path is end
+    /// alone. Path is left empty where no route joins them.</summary>
     public void FindPath(Vector3 start, Vector3 end)
     {
         Path.Clear();
         List<WaypointNode> open = WaypointPathfinder.Waypoints();
         if (open.Count == 0) return;
         // A waypoint alone counts as an edge of no length, for waypoints without neighbours.
-        var (a, b) = open.SelectMany(n => n.neighbors.Where(open.Contains).Append(n).Select(m => (n, m)))
-            .OrderBy(e => Vector3.Distance(start, Vector3.Lerp(e.n.position, e.m.position, Along(e.n.position, e.m.position, start)))).First();
+        (WaypointNode n, WaypointNode m) Nearest(Vector3 p) => open.SelectMany(n => n.neighbors.Where(open.Contains).Append(n).Select(m => (n, m)))
+            .OrderBy(e => Vector3.Distance(p, Vector3.Lerp(e.n.position, e.m.position, Along(e.n.position, e.m.position, p)))).First();
+        var (a, b) = Nearest(start);
+        var (c, d) = Nearest(end);
+        if ((a == c && b == d) || (a == d && b == c))
+        {
+            Path.Add(end);
+            return;
+        }
         WaypointNode to = open.OrderBy(n => Vector3.Distance(n.position, end)).First();
         var cost = new Dictionary<WaypointNode, float> { { a, Vector3.Distance(start, a.position) } };
         cost[b] = Vector3.Distance(start, b.position);

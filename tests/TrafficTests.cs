@@ -228,5 +228,13 @@ public class TrafficTests : SceneTest
         Assert.Equal(player.transform.position, chaser.Path.Last());
         Run(3);
         Assert.Equal(player.transform.position, chaser.transform.position);
+        // A player standing off the graph beside the last waypoint: the chaser stays with it.
+        player.transform.position = new Vector3(1, 0, 33);
+        Run(3);
+        for (float t = 0; t < 2.2f; t += Frame)
+        {
+            Engine.Frame(Frame);
+            Assert.Equal(player.transform.position, chaser.transform.position);
+        }
     }
 }
