@@ -252,9 +252,9 @@ public class NPCAI : MonoBehaviour {
         if (map == null) return;
         if (map[currentPos] != null)
         {
-            // Quaternion.y is a component in the range −1 to 1, not degrees. Of the listed
-            // constants only 0 and −1 can match. Any other nonzero value counts as a turn.
-            lastRotationY = map[currentPos].gameObject.transform.rotation.y;
+            // The waypoint's yaw in whole degrees from −180 to 180. A multiple of 90 means
+            // straight on; any other positive value is a right turn, a negative one a left turn.
+            lastRotationY = Mathf.Round(Mathf.DeltaAngle(0, map[currentPos].gameObject.transform.eulerAngles.y));
         }
 
         // Each timer counts only while it is nonzero. Exactly one of the two is nonzero at a time,
@@ -316,7 +316,7 @@ public class NPCAI : MonoBehaviour {
         }
 
         //seguir em frente
-        if (lastRotationY == 0 || lastRotationY == -1 || lastRotationY == -90 || lastRotationY == -180 || lastRotationY == -270 || lastRotationY == -360 || lastRotationY == 90 || lastRotationY == 180 || lastRotationY == 270 || lastRotationY == 360 && Vector3.Distance(transform.position, map[currentPos].position) < 15)
+        if ((lastRotationY == 0 || lastRotationY == -1 || lastRotationY == -90 || lastRotationY == -180 || lastRotationY == -270 || lastRotationY == -360 || lastRotationY == 90 || lastRotationY == 180 || lastRotationY == 270 || lastRotationY == 360) && Vector3.Distance(transform.position, map[currentPos].position) < 15)
         {
             YellowLightLeft.GetComponent<ParticleSystem>().maxParticles = 0;
             YellowLightRight.GetComponent<ParticleSystem>().maxParticles = 0;

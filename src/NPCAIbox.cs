@@ -100,9 +100,8 @@ public class NPCAIbox : MonoBehaviour
 
             }
         }
-        // Runs after the map load on every frame. Quaternion.y lies between −1 and 1, so the ±90
-        // and ±180 style constants never match.
-        lastRotationY = map[currentPos].gameObject.transform.rotation.y;
+        // Runs after the map load on every frame: the waypoint's yaw in whole degrees, as in NPCAI.
+        lastRotationY = Mathf.Round(Mathf.DeltaAngle(0, map[currentPos].gameObject.transform.eulerAngles.y));
                 if (YellowLightTimerOn != 0)
         {
             YellowLightTimerOn += Time.deltaTime;
@@ -152,7 +151,7 @@ public class NPCAIbox : MonoBehaviour
         }
 
         //seguir em frente
-        if (lastRotationY == 0 || lastRotationY == -1 || lastRotationY == -90 || lastRotationY == -180 || lastRotationY == -270 || lastRotationY == -360 || lastRotationY == 90 || lastRotationY == 180 || lastRotationY == 270 || lastRotationY == 360 && Vector3.Distance(transform.position, map[currentPos].position) < 15)
+        if ((lastRotationY == 0 || lastRotationY == -1 || lastRotationY == -90 || lastRotationY == -180 || lastRotationY == -270 || lastRotationY == -360 || lastRotationY == 90 || lastRotationY == 180 || lastRotationY == 270 || lastRotationY == 360) && Vector3.Distance(transform.position, map[currentPos].position) < 15)
         {
             YellowLightLeft.SetActive(false);
             YellowLightRight.SetActive(false);

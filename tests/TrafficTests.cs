@@ -53,7 +53,9 @@ public class TrafficTests : SceneTest
     {
         WaypointPathfinder wpf = LevelTests.Roads(2, out RoadState state);
         WaypointNode turn = GameObject.Find("RoadA10").GetComponent<WaypointNode>();
-        turn.transform.rotation = Quaternion.LookRotation(new Vector3(1, 0, 0));
+        turn.transform.rotation = Quaternion.LookRotation(new Vector3(1, 0, 1));
+        // A waypoint turned a quarter round still leads straight on.
+        GameObject.Find("RoadB3").transform.rotation = Quaternion.LookRotation(new Vector3(1, 0, 0));
         turn.neighbors[0] = Scenes.Make("RoadA13", turn.transform.parent.gameObject, 10, 0.5f, 30, "Waypoint").AddComponent<WaypointNode>();
         NPCAI car = Scenes.Car("Car1", "Player", 0, 10, 10, wpf, state);
         NPCAI other = Scenes.Car("Car2", "Player", -40, 0, 10, wpf, state);
@@ -67,6 +69,7 @@ public class TrafficTests : SceneTest
             Engine.Frame(Frame);
             if (car.transform.position.z > 21) (right.maxParticles == 4 ? ref on : ref off)++;
             Assert.Equal(0, car.YellowLightLeft.GetComponent<ParticleSystem>().maxParticles);
+            Assert.Equal(0, other.YellowLightRight.GetComponent<ParticleSystem>().maxParticles);
             backed |= other.transform.position.x < furthest;
             furthest = System.Math.Max(furthest, other.transform.position.x);
         }
@@ -95,9 +98,10 @@ public class TrafficTests : SceneTest
     {
         WaypointPathfinder wpf = LevelTests.Roads(2, out RoadState state);
         state.currentScore = 7;
-        GameObject.Find("RoadA5").transform.rotation = Quaternion.LookRotation(new Vector3(-1, 0, 0));
+        GameObject.Find("RoadA5").transform.rotation = Quaternion.LookRotation(new Vector3(-1, 0, 1));
+        GameObject.Find("RoadB5").transform.rotation = Quaternion.LookRotation(new Vector3(0, 0, -1));
         NPCAIbox player = BoxCar("Box1", "Player", 0, -20, wpf, state);
-        BoxCar("Box2", "NPC", -20, 0, wpf, state);
+        NPCAIbox npc = BoxCar("Box2", "NPC", -20, 0, wpf, state);
         NPCAIbox last = BoxCar("Box3", "Player", 0, 36, wpf, state);
         GameObject finish = Scenes.Make("Finish", null, 0, 0.5f, 40);
         Scenes.Box<Collider>(finish, 6, 2, 1, true);
@@ -108,6 +112,7 @@ public class TrafficTests : SceneTest
         Run(0.7f);
         Assert.Equal(0, player.zone.canSpawn);
         Assert.True(player.YellowLightLeft.activeSelf && !player.YellowLightRight.activeSelf);
+        Assert.False(npc.YellowLightRight.activeSelf);
         Assert.Equal("NPC", last.gameObject.tag);
         Assert.Equal(1, state.activeCars);
         Assert.Equal(17, state.currentScore);
