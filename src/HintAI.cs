@@ -48,11 +48,11 @@ public class HintAI : MonoBehaviour {
 				charControl.SimpleMove (direction * movingSpeed);
 
 				// Within 1 unit of a node, the hint moves on to its first neighbor, found in map
-				// by ID. Every node needs at least one neighbor.
+				// by ID. At a node with no neighbors the hint stays.
 				if (Vector3.Distance (transform.position, map [currentPos].position) < 1.0f) {
 					WaypointNode[] neighbors = map [currentPos].neighbors.ToArray ();
 					for (int i = 0; i < map.Length; i++) {
-						if (map [i].ID == neighbors [0].ID) {
+						if (neighbors.Length > 0 && map [i].ID == neighbors [0].ID) {
 							currentPos = i;
 						}
 					}

@@ -229,13 +229,13 @@ public class NPCAI : MonoBehaviour {
             if (Vector3.Distance(transform.position,
             map[currentPos].position) < 1)
             {
-                // Only the first neighbour is ever followed, so routes are linear. A node with no
-                // neighbours throws here once it is reached.
+                // Only the first neighbour is ever followed, so routes are linear. At a node with no
+                // neighbours the car stays.
                 WaypointNode[] posneig = map[currentPos].neighbors.ToArray();
 
                 for (int i = 0; i < map.Length; i++)
                 {
-                    if (map[i].ID == posneig[0].ID)
+                    if (posneig.Length > 0 && map[i].ID == posneig[0].ID)
                     {
                         currentPos = i;
                         

@@ -90,7 +90,7 @@ public class NPCAIbox : MonoBehaviour
 
                 for (int i = 0; i < map.Length; i++)
                 {
-                    if (map[i].ID == posneig[0].ID)
+                    if (posneig.Length > 0 && map[i].ID == posneig[0].ID)
                     {
 
                         currentPos = i;

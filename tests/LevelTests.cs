@@ -100,6 +100,9 @@ public class LevelTests : SceneTest
         Assert.Equal("Score1", Find<AudioSource>("Scripts/SoundState").played[0].name);
         Run(1);
         Assert.False(car.scoreLabel.activeSelf);
+        // The road's last waypoint leads nowhere: the car stays there.
+        Run(1);
+        Assert.Equal(60, car.transform.position.z, 0);
     }
 
     [Fact]

@@ -103,6 +103,7 @@ public class TrafficTests : SceneTest
         NPCAIbox player = BoxCar("Box1", "Player", 0, -20, wpf, state);
         NPCAIbox npc = BoxCar("Box2", "NPC", -20, 0, wpf, state);
         NPCAIbox last = BoxCar("Box3", "Player", 0, 36, wpf, state);
+        NPCAIbox end = BoxCar("Box4", "NPC", 56, 0, wpf, state);
         GameObject finish = Scenes.Make("Finish", null, 0, 0.5f, 40);
         Scenes.Box<Collider>(finish, 6, 2, 1, true);
         finish.AddComponent<FinishBehaviour>().levelState = state.gameObject;
@@ -124,6 +125,7 @@ public class TrafficTests : SceneTest
         Run(0.5f);
         Assert.Null(GameObject.Find("Box1"));
         Assert.Null(GameObject.Find("Box2"));
+        Assert.Equal(60, end.transform.position.x, 0);
         Assert.Equal(12, state.currentScore);
         Assert.Equal(0, state.activeCars);
         Assert.Equal(1, state.crashedCars);
@@ -142,8 +144,14 @@ public class TrafficTests : SceneTest
         HintAI template = hint.AddComponent<HintAI>();
         template.wpf = wpf;
         template.movingSpeed = 20;
+        // A hint that reaches the road's last waypoint stays there.
+        HintAI stray = Scenes.Make("Stray", null, 0, 0.5f, 56).AddComponent<HintAI>();
+        Scenes.Box<CharacterController>(stray.gameObject, 1, 1, 1);
+        stray.wpf = wpf;
+        stray.movingSpeed = 20;
         Run(1.5f);
         Assert.Empty(GameObject.FindGameObjectsWithTag("Hint"));
+        Assert.Equal(60, stray.transform.position.z, 0);
 
         state.inTutorial = false;
         Run(1.1f);
