@@ -172,9 +172,7 @@ public class NPCAI : MonoBehaviour {
             posititonYmap1 = map[currentPos].position.y;
             posititonZmap1 = map[currentPos].position.z;
 
-            // Picks the index of the first neighbour of the current target. It is left at 0 when
-            // the node has no neighbours. Because the loop tests "> 0", a next node at index 0 is
-            // treated the same as having none.
+            // Picks the index of the first neighbour of the current target, if it has one.
             WaypointNode[] v = map[currentPos].neighbors.ToArray();
 
             for (int i = 0; i < map.Length; i++)
@@ -187,7 +185,7 @@ public class NPCAI : MonoBehaviour {
 
             Vector3 lookDir;
 
-            if (currentPosNext > 0)
+            if (v.Length > 0)
             {
                 posititonXmap2 = map[currentPosNext].position.x;
                 posititonYmap2 = map[currentPosNext].position.y;

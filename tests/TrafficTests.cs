@@ -56,7 +56,9 @@ public class TrafficTests : SceneTest
         turn.transform.rotation = Quaternion.LookRotation(new Vector3(1, 0, 1));
         // A waypoint turned a quarter round still leads straight on.
         GameObject.Find("RoadB3").transform.rotation = Quaternion.LookRotation(new Vector3(1, 0, 0));
-        turn.neighbors[0] = Scenes.Make("RoadA13", turn.transform.parent.gameObject, 10, 0.5f, 30, "Waypoint").AddComponent<WaypointNode>();
+        // The turn leads on to the map's first waypoint.
+        turn.neighbors[0] = GameObject.Find("RoadA0").GetComponent<WaypointNode>();
+        turn.neighbors[0].transform.position = new Vector3(10, 0.5f, 30);
         NPCAI car = Scenes.Car("Car1", "Player", 0, 10, 10, wpf, state);
         NPCAI other = Scenes.Car("Car2", "Player", -40, 0, 10, wpf, state);
         Trigger("Block", "Obstacle", -24, 0.5f, 0, 1);
