@@ -27,7 +27,9 @@ public class FinishBehaviour : MonoBehaviour {
             if (boxCar) {
                 boxCar.ReachFinalGoal();
             } else {
-                // A non-zero start keeps the timer above -1, so Update counts it for one second.
+                // A label still showing is hidden. A non-zero start keeps the timer above -1, so
+                // Update counts it for one second.
+                if (scoreTimer > -1) car.scoreLabel.SetActive(false);
                 scoreTimer = Time.deltaTime;
                 car = other.gameObject.GetComponent<NPCAI>();
                 car.scoreLabel.GetComponent<Renderer>().material = other.gameObject.GetComponent<NPCAI>().materials[0];
@@ -52,8 +54,6 @@ public class FinishBehaviour : MonoBehaviour {
             scoreTimer += Time.deltaTime;
             if (scoreTimer > scoreTimerMax)
             {
-                // Only the most recent car's label is hidden, because car is overwritten on each
-                // arrival.
                 scoreTimer = -1;
                 car.scoreLabel.SetActive(false);
             }
