@@ -35,7 +35,7 @@ public class HintAI : MonoBehaviour {
 			// This is polled every frame until wpf.Map is non-null. The nearest node is then
 			// chosen once.
 			map = wpf.Map;
-			findInitialPoint ();
+			if (map != null) findInitialPoint ();
 		}else{
 			if (gameObject.GetComponent<CharacterController>().enabled) {
 				// The target is flattened to this object's height so the turn stays horizontal.

@@ -160,7 +160,7 @@ public class NPCAI : MonoBehaviour {
         if (map == null && !roadState.inTutorial)
         {
             map = wpf.Map;
-            findInitialPoint();
+            if (map != null) findInitialPoint();
         }
         else if (!inCrossroadAndStop && movingSpeed > 0 && !roadState.inTutorial)
         {
@@ -454,7 +454,7 @@ public class NPCAI : MonoBehaviour {
             // Queues only behind a stopped car on the same road, with roads compared by the tag of
             // the parent waypoint. The queued car also takes on the slower stored speed so it does
             // not close the gap on restart.
-            if (zz.movingSpeed == 0 && map[currentPos].transform.parent.tag == zz.map[zz.currentPos].transform.parent.tag)
+            if (zz.movingSpeed == 0 && map != null && map[currentPos].transform.parent.tag == zz.map[zz.currentPos].transform.parent.tag)
             {
                 movingSpeed = 0;
                 if(temporaryMovingSpeed > zz.temporaryMovingSpeed)

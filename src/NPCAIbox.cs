@@ -66,7 +66,7 @@ public class NPCAIbox : MonoBehaviour
         if (map == null)
         {
             map = wpf.Map;
-            findInitialPoint();
+            if (map != null) findInitialPoint();
         }
         else
         {   
@@ -101,6 +101,7 @@ public class NPCAIbox : MonoBehaviour
             }
         }
         // Runs after the map load on every frame: the waypoint's yaw in whole degrees, as in NPCAI.
+        if (map == null) return;
         lastRotationY = Mathf.Round(Mathf.DeltaAngle(0, map[currentPos].gameObject.transform.eulerAngles.y));
                 if (YellowLightTimerOn != 0)
         {
