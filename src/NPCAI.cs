@@ -8,17 +8,17 @@ using System;
 /// </summary>
 public class NPCAI : MonoBehaviour {
 
-    private float posititonX;
-    private float posititonY;
-    private float posititonZ;
+    private float positionX;
+    private float positionY;
+    private float positionZ;
 
-    private float posititonXmap1;
-    private float posititonYmap1;
-    private float posititonZmap1;
+    private float positionXmap1;
+    private float positionYmap1;
+    private float positionZmap1;
 
-    private float posititonXmap2;
-    private float posititonYmap2;
-    private float posititonZmap2;
+    private float positionXmap2;
+    private float positionYmap2;
+    private float positionZmap2;
 
     private int car_number;
 
@@ -164,13 +164,13 @@ public class NPCAI : MonoBehaviour {
         }
         else if (!inCrossroadAndStop && movingSpeed > 0 && !roadState.inTutorial)
         {
-            posititonX = gameObject.transform.position.x;
-            posititonY = gameObject.transform.position.y;
-            posititonZ = gameObject.transform.position.z;
+            positionX = gameObject.transform.position.x;
+            positionY = gameObject.transform.position.y;
+            positionZ = gameObject.transform.position.z;
 
-            posititonXmap1 = map[currentPos].position.x;
-            posititonYmap1 = map[currentPos].position.y;
-            posititonZmap1 = map[currentPos].position.z;
+            positionXmap1 = map[currentPos].position.x;
+            positionYmap1 = map[currentPos].position.y;
+            positionZmap1 = map[currentPos].position.z;
 
             // Picks the index of the first neighbour of the current target, if it has one.
             WaypointNode[] v = map[currentPos].neighbors.ToArray();
@@ -187,14 +187,14 @@ public class NPCAI : MonoBehaviour {
 
             if (v.Length > 0)
             {
-                posititonXmap2 = map[currentPosNext].position.x;
-                posititonYmap2 = map[currentPosNext].position.y;
-                posititonZmap2 = map[currentPosNext].position.z;
+                positionXmap2 = map[currentPosNext].position.x;
+                positionYmap2 = map[currentPosNext].position.y;
+                positionZmap2 = map[currentPosNext].position.z;
 
                 // The car looks ahead to the next node once it is closer to it than the current
                 // node is. This starts the turn early. For example, if the nodes are 10 apart and
                 // the car is 8 from the next one, it already steers toward the next node.
-                if (Mathf.Sqrt((posititonX - posititonXmap2) * (posititonX - posititonXmap2) + (posititonY - posititonYmap2) * (posititonY - posititonYmap2) + (posititonZ - posititonZmap2) * (posititonZ - posititonZmap2)) < Mathf.Sqrt((posititonXmap1 - posititonXmap2) * (posititonXmap1 - posititonXmap2) + (posititonYmap1 - posititonYmap2) * (posititonYmap1 - posititonYmap2) + (posititonZmap1 - posititonZmap2) * (posititonZmap1 - posititonZmap2)))
+                if (Mathf.Sqrt((positionX - positionXmap2) * (positionX - positionXmap2) + (positionY - positionYmap2) * (positionY - positionYmap2) + (positionZ - positionZmap2) * (positionZ - positionZmap2)) < Mathf.Sqrt((positionXmap1 - positionXmap2) * (positionXmap1 - positionXmap2) + (positionYmap1 - positionYmap2) * (positionYmap1 - positionYmap2) + (positionZmap1 - positionZmap2) * (positionZmap1 - positionZmap2)))
                 {
                     // Uses the car's own height so LookRotation turns only around the vertical
                     // axis.
