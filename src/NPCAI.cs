@@ -173,11 +173,11 @@ public class NPCAI : MonoBehaviour {
             positionZmap1 = map[currentPos].position.z;
 
             // Picks the index of the first neighbour of the current target, if it has one.
-            WaypointNode[] v = map[currentPos].neighbors.ToArray();
+            WaypointNode[] targetNeighbors = map[currentPos].neighbors.ToArray();
 
             for (int i = 0; i < map.Length; i++)
             {
-                if (v.Length > 0 && map[i].ID == v[0].ID)
+                if (targetNeighbors.Length > 0 && map[i].ID == targetNeighbors[0].ID)
                 {
                     currentPosNext = i;
                 }
@@ -185,7 +185,7 @@ public class NPCAI : MonoBehaviour {
 
             Vector3 lookDir;
 
-            if (v.Length > 0)
+            if (targetNeighbors.Length > 0)
             {
                 positionXmap2 = map[currentPosNext].position.x;
                 positionYmap2 = map[currentPosNext].position.y;
@@ -229,11 +229,11 @@ public class NPCAI : MonoBehaviour {
             {
                 // Only the first neighbour is ever followed, so routes are linear. At a node with no
                 // neighbours the car stays.
-                WaypointNode[] posneig = map[currentPos].neighbors.ToArray();
+                WaypointNode[] neighbors = map[currentPos].neighbors.ToArray();
 
                 for (int i = 0; i < map.Length; i++)
                 {
-                    if (posneig.Length > 0 && map[i].ID == posneig[0].ID)
+                    if (neighbors.Length > 0 && map[i].ID == neighbors[0].ID)
                     {
                         currentPos = i;
                         
@@ -449,20 +449,20 @@ public class NPCAI : MonoBehaviour {
 
         if (gameObject.tag.CompareTo("Player") == 0 && other.gameObject.tag.CompareTo("Player") == 0)
         {
-            NPCAI zz = other.gameObject.GetComponent<NPCAI>();
+            NPCAI otherCar = other.gameObject.GetComponent<NPCAI>();
 
             // Queues only behind a stopped car on the same road, with roads compared by the tag of
             // the parent waypoint. The queued car also takes on the slower stored speed so it does
             // not close the gap on restart.
-            if (zz.movingSpeed == 0 && map != null && map[currentPos].transform.parent.tag == zz.map[zz.currentPos].transform.parent.tag)
+            if (otherCar.movingSpeed == 0 && map != null && map[currentPos].transform.parent.tag == otherCar.map[otherCar.currentPos].transform.parent.tag)
             {
                 movingSpeed = 0;
-                if(temporaryMovingSpeed > zz.temporaryMovingSpeed)
+                if(temporaryMovingSpeed > otherCar.temporaryMovingSpeed)
                 {
-                    temporaryMovingSpeed = zz.temporaryMovingSpeed;
+                    temporaryMovingSpeed = otherCar.temporaryMovingSpeed;
                 }
             }
-            else if (map != null && map[currentPos].transform.parent.tag != zz.map[zz.currentPos].transform.parent.tag)
+            else if (map != null && map[currentPos].transform.parent.tag != otherCar.map[otherCar.currentPos].transform.parent.tag)
             {
 
                 if (gameObject.transform.position.z > other.transform.position.z)
@@ -520,8 +520,8 @@ public class NPCAI : MonoBehaviour {
 
         else if (gameObject.tag.CompareTo("NPC") == 0 && other.gameObject.tag.CompareTo("Player") == 0)
         {
-            NPCAI zz = other.gameObject.GetComponent<NPCAI>();
-            if (map != null && map[currentPos].transform.parent.tag != zz.map[zz.currentPos].transform.parent.tag)
+            NPCAI otherCar = other.gameObject.GetComponent<NPCAI>();
+            if (map != null && map[currentPos].transform.parent.tag != otherCar.map[otherCar.currentPos].transform.parent.tag)
             {
 
                 if (gameObject.transform.position.z > other.transform.position.z)
@@ -572,8 +572,8 @@ public class NPCAI : MonoBehaviour {
 
         else if (gameObject.tag.CompareTo("Player") == 0 && other.gameObject.tag.CompareTo("NPC") == 0)
         {
-            NPCAI zz = other.gameObject.GetComponent<NPCAI>();
-            if (map != null && map[currentPos].transform.parent.tag != zz.map[zz.currentPos].transform.parent.tag)
+            NPCAI otherCar = other.gameObject.GetComponent<NPCAI>();
+            if (map != null && map[currentPos].transform.parent.tag != otherCar.map[otherCar.currentPos].transform.parent.tag)
             {
 
                 if (gameObject.transform.position.z > other.transform.position.z)
@@ -631,12 +631,12 @@ public class NPCAI : MonoBehaviour {
         else if (gameObject.tag.CompareTo("NPC") == 0 && other.gameObject.tag.CompareTo("NPC") == 0 )
         {
             // NPC cars only queue. They never crash into each other.
-            NPCAI zz = other.gameObject.GetComponent<NPCAI>();
+            NPCAI otherCar = other.gameObject.GetComponent<NPCAI>();
 
-            if(zz.movingSpeed == 0)
+            if(otherCar.movingSpeed == 0)
             {
                 print("entrei");
-                print("Other: " + zz.movingSpeed);
+                print("Other: " + otherCar.movingSpeed);
                 print("Mine: " + movingSpeed);
                 movingSpeed = 0;
             }
@@ -666,9 +666,9 @@ public class NPCAI : MonoBehaviour {
     void OnTriggerExit(Collider other) {
         // Arms the delayed restart only if the car leaving the trigger is itself moving.
         if ((gameObject.tag.CompareTo("NPC") == 0 && other.gameObject.tag.CompareTo("NPC") == 0) || (gameObject.tag.CompareTo("Player") == 0 && other.gameObject.tag.CompareTo("Player") == 0) ) {
-            NPCAI zz = other.gameObject.GetComponent<NPCAI>();
+            NPCAI otherCar = other.gameObject.GetComponent<NPCAI>();
 
-            if (zz.movingSpeed != 0)
+            if (otherCar.movingSpeed != 0)
             {
                 restartCourse = Time.deltaTime;
             }

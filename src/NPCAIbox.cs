@@ -86,11 +86,11 @@ public class NPCAIbox : MonoBehaviour
             map[currentPos].position) < 1)
             {
 
-                WaypointNode[] posneig = map[currentPos].neighbors.ToArray();
+                WaypointNode[] neighbors = map[currentPos].neighbors.ToArray();
 
                 for (int i = 0; i < map.Length; i++)
                 {
-                    if (posneig.Length > 0 && map[i].ID == posneig[0].ID)
+                    if (neighbors.Length > 0 && map[i].ID == neighbors[0].ID)
                     {
 
                         currentPos = i;
