@@ -68,9 +68,9 @@ public class WaypointPlayer : Pathfinding {
         if (Path.Count > 0)
         {
             // Flattened to the car's own height, so turning only yaws the car.
-            Vector3 trip = new Vector3(Path[0].x, gameObject.transform.position.y, Path[0].z);
+            Vector3 nextPoint = new Vector3(Path[0].x, gameObject.transform.position.y, Path[0].z);
 
-            Quaternion look = Quaternion.LookRotation(trip - transform.position);
+            Quaternion look = Quaternion.LookRotation(nextPoint - transform.position);
 
             transform.rotation = Quaternion.Slerp(transform.rotation, look, 3.0f * Time.deltaTime);
 
@@ -127,8 +127,8 @@ public class WaypointPlayer : Pathfinding {
         {
             // SimpleMove takes speed per second and adds gravity: 10 units/s toward the next path
             // point.
-            Vector3 directrix = (Path[0] - transform.position).normalized;
-            controller.SimpleMove(directrix * 10.0f);
+            Vector3 direction = (Path[0] - transform.position).normalized;
+            controller.SimpleMove(direction * 10.0f);
 
            
             // Measured from one unit below the car. Within 1 unit the point is dropped and the
