@@ -13,10 +13,10 @@ public class CurrentLevelManager : MonoBehaviour
         string[] substrings = Regex.Split(name, @"\D+");
         foreach (string value in substrings)
         {
-            int i;
-            if (int.TryParse(value, out i))
+            int number;
+            if (int.TryParse(value, out number))
             {
-                Variables.currentLevel = int.Parse(value);
+                Variables.currentLevel = number;
             }
         }
 	}

@@ -32,7 +32,7 @@ public class FinishBehaviour : MonoBehaviour {
                 if (scoreTimer > -1) car.scoreLabel.SetActive(false);
                 scoreTimer = Time.deltaTime;
                 car = other.gameObject.GetComponent<NPCAI>();
-                car.scoreLabel.GetComponent<Renderer>().material = other.gameObject.GetComponent<NPCAI>().materials[0];
+                car.scoreLabel.GetComponent<Renderer>().material = car.materials[0];
                 car.scoreLabel.SetActive(true);
                 car.ReachFinalGoal();
             }

@@ -32,7 +32,7 @@ public class HintSpawner : MonoBehaviour {
 			if(!state.inTutorial){
 				firstSpawnTimer += Time.deltaTime;
 				if (firstSpawnTimer > 1.0f) {
-					for (int i = 0; i < hintList.ToArray().Length; i++) {
+					for (int i = 0; i < hintList.Count; i++) {
 						GameObject clone = hintList [i];
 						clone = (GameObject)Instantiate (clone, clone.transform.position, clone.transform.rotation);
 						clone.SetActive (true);
@@ -54,7 +54,7 @@ public class HintSpawner : MonoBehaviour {
 	public void ShowHint(){
 		// A non-zero timer is a 5 second cooldown that ignores repeat calls.
 		if (timer == 0.0f) {
-			for (int i = 0; i < hintList.ToArray().Length; i++) {
+			for (int i = 0; i < hintList.Count; i++) {
 				GameObject clone = hintList [i];
 				clone = (GameObject)Instantiate (clone, clone.transform.position, clone.transform.rotation);
 				clone.SetActive (true);

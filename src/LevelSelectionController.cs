@@ -46,7 +46,6 @@ public class LevelSelectionController : MonoBehaviour {
 
 		firstTouch = new Vector3 (0, 0, 0);
 		upTouch = new Vector3 (0, 0, 0);
-		firstTouch = new Vector3 (0, 0, 0);
 		zeroTouch = new Vector3 (0, 0, 0);
 
 		numberSelection = 0;
@@ -321,10 +320,7 @@ public class LevelSelectionController : MonoBehaviour {
 
 		// Scaled by 100 so the ratio is a percentage, e.g. 45 of 50 gives 90, which is three
 		// stars.
-		float scoreAux = score * 100;
-		float maxScoreAux = maxScore;
-
-		float percentScore = (scoreAux / maxScoreAux);
+		float percentScore = score * 100f / maxScore;
 
 		if (score > 0) {
 			if(percentScore >= 90) {

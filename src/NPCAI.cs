@@ -416,7 +416,7 @@ public class NPCAI : MonoBehaviour {
                         
                     }
                     // The raw quaternion x component is copied and negated without renormalising.
-                    gameObject.transform.rotation = new Quaternion(-hit.collider.gameObject.transform.rotation.x, gameObject.transform.rotation.y, gameObject.transform.rotation.z, gameObject.transform.rotation.w); ;
+                    gameObject.transform.rotation = new Quaternion(-hit.collider.gameObject.transform.rotation.x, gameObject.transform.rotation.y, gameObject.transform.rotation.z, gameObject.transform.rotation.w);
                 }
             }
 
