@@ -39,7 +39,7 @@ public class LevelSelectionController : MonoBehaviour {
 		Sprite levelSprite = Resources.Load<Sprite>(levelPreview[currentLevel - 1]);	
 		level.GetComponent<Image>().sprite = levelSprite;
 		firstAnimation = true;
-		// Mark the level 1 preview needs entries in levelPreview; an empty array throws here.
+		// The level 1 preview above needs entries in levelPreview; an empty array throws there.
 		timer = Time.deltaTime;
 		Variables.currentLevel = currentLevel;
 		numberOfLevels = levelPreview.Length;
